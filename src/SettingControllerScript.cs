@@ -1,0 +1,100 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Text.RegularExpressions;
+
+public class SettingControllerScript : MonoBehaviour
+{
+    [SerializeField] private GameObject popupCanvas;
+    [SerializeField] private Button fingerObject;
+    [SerializeField] private Button joysticObject;
+    [SerializeField] private GameObject fingerCheck;
+    [SerializeField] private GameObject joystickCheck;
+    [SerializeField] private Text joystickText;
+    [SerializeField] private Text fingerText;
+    [SerializeField] private InputField levelInput;
+    // Start is called before the first frame update
+    private void Start()
+    {
+        // The stored level fills the field first, so closing the popup without edits writes the
+        // same level back.
+        GetLevel();
+        int tmpIsJoystick = LevelManager.Instance.GetIsJoystick();
+
+        // Only 1 means joystick; any other stored value falls back to finger. Either click handler
+        // also writes the mode back, so Start leaves the stored value at 0 or 1.
+        if(tmpIsJoystick == 1){
+            JoystickClick();
+        }else{
+            FingerClick();
+        }
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Only alpha is changed, so colours set in the editor are kept. The unchosen button and label
+    /// drop to 0.5 and the chosen ones return to 1.
+    /// </summary>
+    public void FingerClick(){
+        Color tmpColorFalse = joysticObject.GetComponent<Image>().color;
+        tmpColorFalse.a = 0.5f;
+        joysticObject.GetComponent<Image>().color =tmpColorFalse;
+        Color tmpColorFa = joystickText.color;
+        tmpColorFa.a = 0.5f;
+        joystickText.color =tmpColorFa;
+        Color tmpColorTrue = fingerObject.GetComponent<Image>().color;
+        tmpColorTrue.a = 1f;
+        fingerObject.GetComponent<Image>().color =tmpColorTrue;
+        Color tmpColorT = fingerText.color;
+        tmpColorT.a = 1f;
+        fingerText.color =tmpColorT;
+        LevelManager.Instance.SetIsJoystick(0);
+
+    }
+    public void JoystickClick(){
+        Color tmpColorFalse = fingerObject.GetComponent<Image>().color;
+        tmpColorFalse.a = 0.5f;
+        fingerObject.GetComponent<Image>().color =tmpColorFalse;
+        Color tmpColorFa = fingerText.color;
+        tmpColorFa.a = 0.5f;
+        fingerText.color =tmpColorFa;
+        Color tmpColorTrue = joysticObject.GetComponent<Image>().color;
+        tmpColorTrue.a = 1f;
+        joysticObject.GetComponent<Image>().color =tmpColorTrue;
+        Color tmpColorT = joystickText.color;
+        tmpColorT.a = 1f;
+        joystickText.color =tmpColorT;
+        LevelManager.Instance.SetIsJoystick(1);
+
+    }
+
+    private void SetLevel(){
+        string tmpLevel = levelInput.text;
+        // Only letters, digits and spaces survive, so "-5" becomes "5". If the result is empty or
+        // still holds letters or inner spaces, Convert.ToInt32 throws FormatException and no level
+        // is stored.
+        tmpLevel = Regex.Replace(tmpLevel, "[^a-zA-Z0-9 ]", string.Empty); 
+        LevelManager.Instance.SetLevel(System.Convert.ToInt32(tmpLevel));
+    }
+    private void GetLevel(){
+        int tmpLevel = LevelManager.Instance.GetLevel();
+		Debug.Log(tmpLevel);
+		levelInput.text = tmpLevel.ToString();
+    }
+
+    public void PopupOpen(){
+        popupCanvas.SetActive(true);
+    }
+    /// <summary>
+    /// The popup hides before the level is parsed, so it closes even when the parse throws.
+    /// </summary>
+    public void PopupClose(){
+        popupCanvas.SetActive(false);
+        SetLevel();
+    }
+}
