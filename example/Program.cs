@@ -21,11 +21,47 @@ Engine.Run(1.2f);
 Show("waited for the count-up");
 Click("PlayButton", "pressed Play the first time");
 Click("PlayButton", "pressed Play again");
+Engine.Run(4.5f);
+Show("waited for the monsters");
+Steer(() => Nearest("monsterRed"), () => Scenes.Get("ScoreText").GetComponent<Text>().text != "0/15", "steered to the nearest red monster");
+Input.Press(Scenes.Get("ZoomButton"));
+Engine.Step();
+Show("held the zoom button");
+Input.Release();
+Engine.Step();
+Show("let the zoom button go");
+Steer(() => new Vector3(-30, Scenes.Get("Player").transform.position.y, 0), () => Scenes.Get("Player") == null, "steered left into the wall");
+Engine.Run(1.5f);
+Show("watched the score count up");
+Click("HomeButton", "pressed Home");
+
+/// <summary>Drags on the touch area from the screen centre toward a target until done, as a finger would.</summary>
+static void Steer(System.Func<Vector3> target, System.Func<bool> done, string what)
+{
+    var centre = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+    Input.mousePosition = centre;
+    Input.Press(Scenes.Get("TouchArea"));
+    Engine.Step();
+    for (int frame = 0; frame < 1200 && !done(); frame++)
+    {
+        Input.mousePosition = centre + (target() - Scenes.Get("Player").transform.position).normalized * 100;
+        Engine.Step();
+    }
+    Input.Release();
+    Engine.Step();
+    Show(what);
+}
+
+static Vector3 Nearest(string tag)
+{
+    var from = Scenes.Get("Player").transform.position;
+    return GameObject.FindGameObjectsWithTag(tag).Select(o => o.transform.position).OrderBy(p => (p - from).magnitude).First();
+}
 
 static void Click(string button, string what)
 {
     Scenes.Get(button).GetComponent<Button>().Click();
-    Engine.Run(0.1f);
+    Engine.Run(0.3f);
     Show(what);
 }
 
@@ -39,10 +75,18 @@ static void Show(string what)
         var field = shown.GetComponent<InputField>();
         if (text != null || field != null)
             System.Console.WriteLine($"    {shown.name}: \"{text?.text ?? field.text}\"");
-        else if (shown.name.EndsWith("Button") && shown.GetComponent<Image>().color.a < 1)
+        else if (shown.name.EndsWith("Button") && shown.GetComponent<Image>()?.color.a < 1)
             System.Console.WriteLine($"    {shown.name}: dimmed");
         else if (shown.name.EndsWith("Popup") || shown.name.EndsWith("Panel"))
             System.Console.WriteLine($"    {shown.name}: shown");
+    }
+    if (SceneManager.activeSceneName == "MonsterGameScene")
+    {
+        var player = Scenes.Get("Player");
+        var camera = Camera.main;
+        int monsters = new[] { "monsterRed", "monsterBlue", "monsterGreen" }.Sum(tag => GameObject.FindGameObjectsWithTag(tag).Length);
+        System.Console.WriteLine($"    state {GameManager.Instance?.gameState}, {monsters} monsters, camera at {camera.transform.position} size {camera.orthographicSize}");
+        System.Console.WriteLine(player == null ? "    the creature is gone" : $"    creature at {player.transform.position}, size {player.transform.localScale.x:0.0}");
     }
     if (SceneManager.activeSceneName == "SettingScene")
         System.Console.WriteLine($"    stored: level {LevelManager.Instance.GetLevel()}, joystick {LevelManager.Instance.GetIsJoystick()}");

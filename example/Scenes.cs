@@ -3,6 +3,7 @@
 // particle effects are blank placeholders.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,6 +35,8 @@ public static class Scenes
             Help();
         else if (scene == "SettingScene")
             Setting();
+        else if (scene == "MonsterGameScene")
+            Game();
     }
 
     static void MainMenu()
@@ -74,6 +77,120 @@ public static class Scenes
         Button("HomeButton", global.LoadHome);
     }
 
+    /// <summary>The game: GameManager starts first, then the creature (its Start sets Playing), then UIManagerScript.</summary>
+    static void Game()
+    {
+        var game = Add<GameManager>(Make("GameManager"));
+        Add<LevelManager>(Make("LevelManager"));
+        var sounds = Sounds();
+        Effects();
+        var splash = new[] { "SplashRed", "SplashBlue", "SplashGreen" }.Select(name => Prefab(name)).ToArray();
+        var monsters = new[] { "Red", "Blue", "Green" }.Select(colour => Prefab("Monster" + colour, "monster" + colour, typeof(MonsterScript))).ToArray();
+        var changers = new[] { "Red", "Blue", "Green" }.Select(colour => Prefab("ColorChanger" + colour, "colorChanger" + colour, typeof(ColorChangeScript))).ToArray();
+        var key = Prefab("LevelKey", "levelKey", typeof(RotateScript));
+        Set(key.GetComponent<RotateScript>(), "speedDirection", -1f);
+
+        var canvas = Make("Canvas");
+        var container = Make("LevelContainer", active: false);
+        for (int level = 1; level <= 25; level += 2)
+            Make("Level-" + level, parent: container, active: false);
+        var levelPanel = Make("LevelPanel", parent: canvas, active: false);
+        var infoPanel = Make("GameInfoPanel", parent: canvas, active: false);
+        var gamePanel = Make("GamePanel", parent: canvas);
+        var overPanel = Make("GameOverPanel", parent: canvas, active: false);
+        var completePanel = Make("LevelCompletePanel", parent: canvas, active: false);
+        UIManagerScript ui = null;
+        Button("PauseButton", () => { game.PauseGame(); game.SetTimescale(0); }, gamePanel);
+        Button("ResumeButton", game.UnPauseGame, gamePanel);
+        Button("SoundOffButton", () => sounds.PauseUnpauseSounds(false), gamePanel);
+        Button("SoundOnButton", () => sounds.PauseUnpauseSounds(true), gamePanel);
+        Button("PlayAgainButton", () => ui.PlayAgain(), overPanel);
+        Button("HomeButton", () => ui.BackToHome(), overPanel);
+        Button("NextLevelButton", () => ui.PlayAgain(), completePanel);
+        var pad = Make("Joystick", parent: canvas);
+        pad.transform.position = new Vector3(90, 90, 0);
+        Add<RectTransform>(pad, ("sizeDelta", new Vector2(300, 300)), ("pivot", Vector2.zero));
+        Add<Image>(pad);
+        var knob = Make("Knob", parent: pad);
+        Add<RectTransform>(knob);
+        Add<Image>(knob);
+        var joystick = Add<VirtualJoystick>(pad);
+
+        var player = Make("Player");
+        Add<SpriteRenderer>(player, ("sprite", Sprite("PlayerRed")));
+        Add<Rigidbody2D>(player);
+        Add<CircleCollider2D>(player);
+        Make("MusicalNotes", parent: player, active: false);
+        var creature = Add<MonsterPlayerScript>(player, ("SplashRed", splash[0]), ("SplashBlue", splash[1]), ("SplashGreen", splash[2]),
+            ("BonusUp", Prefab("BonusUp")), ("BonusDown", Prefab("BonusDown")), ("PlusOne", Prefab("PlusOne")), ("virtualJoystick", joystick));
+        foreach (var field in typeof(MonsterPlayerScript).GetFields().Where(f => f.FieldType == typeof(Sprite)))
+            field.SetValue(creature, field.Name == "PlayerRed" ? player.GetComponent<SpriteRenderer>().sprite : Sprite(field.Name));
+        Add<PlayerRotateScript>(player, ("virtualJoystick", joystick), ("virtualJoystickObject", pad));
+
+        var camera = MainCamera(11).gameObject;
+        Add<CameraController>(camera, ("player", player));
+        Add<CameraShake>(camera).enabled = false;
+        var touch = Make("TouchArea", parent: camera);
+        Add<BoxCollider2D>(touch, ("size", new Vector2(12.4f, 22)));
+        Add<PlayerMouseController>(touch);
+        var zoom = Make("ZoomButton", parent: camera);
+        zoom.transform.localPosition = new Vector3(5, -9, 1);
+        Add<BoxCollider2D>(zoom);
+        Add<ZoomScript>(zoom, ("canvasGameUI", gamePanel), ("player", player), ("arrowDown", Prefab("ArrowDown")));
+
+        ui = Add<UIManagerScript>(Make("UIManager"), ("levelContainer", container), ("canvasLevel", levelPanel),
+            ("levelText", Label("LevelText", levelPanel)), ("levelInfoText", Label("LevelInfoText", levelPanel)), ("sparks", Make("Sparks", active: false)),
+            ("gameInfo", infoPanel), ("gameInfoText", Label("GameInfoText", infoPanel)), ("canvasGameOverUI", overPanel), ("canvasGameUI", gamePanel),
+            ("canvasLevelCompleteUI", completePanel), ("player", player), ("topScoreText", Label("ScoreText", gamePanel)),
+            ("timeText", Label("TimeText", gamePanel)), ("gameOverScoreText", Label("GameOverScoreText", overPanel)));
+        Add<SpawnerScript>(Make("Spawner"), ("levelKey", key), ("player", player), ("SkullObject", Prefab("Skull", "skull")),
+            ("HeartObject", Prefab("Heart", "heart", typeof(RotateScript))), ("headPhone", Prefab("Headphone", "headphone")),
+            ("monsterList", monsters), ("colorChangerList", changers));
+        foreach (var (name, x, y, width, height) in new (string, float, float, float, float)[] { ("WallTop", 0, 30.5f, 36, 1), ("WallBottom", 0, -30.5f, 36, 1), ("WallLeft", -17.5f, 0, 1, 62), ("WallRight", 17.5f, 0, 1, 62) })
+        {
+            var wall = Make(name, "wall");
+            wall.transform.position = new Vector3(x, y, 0);
+            Add<BoxCollider2D>(wall, ("size", new Vector2(width, height)));
+        }
+        var music = Make("BackgroundMusic");
+        Add<AudioSource>(music, ("clip", new AudioClip("BackgroundMusic", 120)));
+        Add<MusicScript>(music);
+    }
+
+    /// <summary>Sound effects with placeholder clips, and the object that plays the headphone tracks.</summary>
+    static SoundHelper Sounds()
+    {
+        var headMusic = Make("HeadMusic");
+        Add<AudioSource>(headMusic);
+        var sounds = Add<SoundHelper>(Make("SoundHelper"), ("headMusicGameObject", headMusic),
+            ("headPhoneList", new[] { new AudioClip("Track1", 60), new AudioClip("Track2", 60), new AudioClip("Track3", 60) }));
+        foreach (var field in typeof(SoundHelper).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+            field.SetValue(sounds, new AudioClip(field.Name, 1));
+        return sounds;
+    }
+
+    static void Effects()
+    {
+        Add<EffectHelper>(Make("EffectHelper"), ("goldExplosion", Add<ParticleSystem>(Make("GoldExplosion", prefab: true), ("startLifetime", 1f))),
+            ("playerExplosion", Add<ParticleSystem>(Make("PlayerExplosion", prefab: true), ("startLifetime", 1f))));
+    }
+
+    /// <summary>A prefab with a placeholder sprite; a tagged one has a collider and the given script.</summary>
+    static GameObject Prefab(string name, string tag = "Untagged", Type script = null)
+    {
+        var prefab = Make(name, tag, prefab: true);
+        Add<SpriteRenderer>(prefab, ("sprite", Sprite(name)));
+        if (tag != "Untagged")
+            Add<CircleCollider2D>(prefab);
+        if (script != null)
+            typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(script).Invoke(prefab, null);
+        return prefab;
+    }
+
+    static Sprite Sprite(string name) => new Sprite { name = name };
+
+    static Text Label(string name, GameObject parent) => Add<Text>(Make(name, parent: parent));
+
     /// <summary>What every menu scene holds: a camera, its LevelManager, the button handlers and a canvas.</summary>
     static GlobalScript Menu()
     {
@@ -113,7 +230,10 @@ public static class Scenes
     {
         var component = gameObject.AddComponent<T>();
         foreach (var (field, value) in fields)
-            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+            Set(component, field, value);
         return component;
     }
+
+    static void Set(Component component, string field, object value)
+        => component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
 }

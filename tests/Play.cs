@@ -13,6 +13,7 @@ static class Play
         PlayerPrefs.DeleteAll();
         foreach (var (key, value) in saved)
             PlayerPrefs.SetInt(key, value);
+        Random.InitState(1);
         Time.timeScale = 1;
         AudioListener.volume = 1;
         LevelManager.isZoomActive = false;
