@@ -34,6 +34,47 @@ Steer(() => new Vector3(-30, Scenes.Get("Player").transform.position.y, 0), () =
 Engine.Run(1.5f);
 Show("watched the score count up");
 Click("HomeButton", "pressed Home");
+SceneManager.LoadScene("BallScene");
+Engine.Run(0.1f);
+Show("opened the ball scene");
+var gold = Scenes.Get("Gold").transform.position;
+Fling(Scenes.Get("Ball").transform.position - (gold - Scenes.Get("Ball").transform.position).normalized, "flung the ball away from a drag toward the bottom right");
+Engine.Run(0.5f);
+Show("watched the ball take the gold and reach the wall");
+MouseAt(new Vector3(1, 0, 0));
+Input.Press();
+Engine.Step();
+Input.Release();
+Engine.Run(1f);
+Show("clicked right of the centre");
+MouseAt(new Vector3(-1, 2, 0));
+Input.Press(Scenes.Get("Steering"));
+Engine.Step();
+MouseAt(new Vector3(2, 0, 0));
+Engine.Step();
+Input.Release();
+Engine.Step();
+Show("dragged on the steering pad");
+
+/// <summary>Presses on the ball, drags to a world point and lets go.</summary>
+static void Fling(Vector3 to, string what)
+{
+    MouseAt(Scenes.Get("Ball").transform.position);
+    Input.Press(Scenes.Get("Ball"));
+    Engine.Step();
+    MouseAt(to);
+    Engine.Run(0.05f);
+    Show("dragging");
+    Input.Release();
+    Engine.Step();
+    Show(what);
+}
+
+static void MouseAt(Vector3 world)
+{
+    var screen = Camera.main.WorldToScreenPoint(world);
+    Input.mousePosition = new Vector3(screen.x, screen.y, 0);
+}
 
 /// <summary>Drags on the touch area from the screen centre toward a target until done, as a finger would.</summary>
 static void Steer(System.Func<Vector3> target, System.Func<bool> done, string what)
@@ -87,6 +128,15 @@ static void Show(string what)
         int monsters = new[] { "monsterRed", "monsterBlue", "monsterGreen" }.Sum(tag => GameObject.FindGameObjectsWithTag(tag).Length);
         System.Console.WriteLine($"    state {GameManager.Instance?.gameState}, {monsters} monsters, camera at {camera.transform.position} size {camera.orthographicSize}");
         System.Console.WriteLine(player == null ? "    the creature is gone" : $"    creature at {player.transform.position}, size {player.transform.localScale.x:0.0}");
+    }
+    if (SceneManager.activeSceneName == "BallScene")
+    {
+        var ball = Scenes.Get("Ball");
+        var arrow = Scenes.Get("Arrow");
+        System.Console.WriteLine(ball == null ? "    the ball is gone" : $"    ball at {ball.transform.position}, moving {ball.GetComponent<Rigidbody2D>().velocity}");
+        System.Console.WriteLine(arrow == null || !arrow.GetComponent<SpriteRenderer>().enabled ? "    arrow hidden" : $"    arrow {arrow.GetComponent<SpriteRenderer>().sprite.name}, turned {Scenes.Get("ArrowContainer").transform.up}");
+        System.Console.WriteLine($"    gold {(Scenes.Get("Gold") == null ? "taken" : "there")}, sounds: {string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Select(s => ((AudioSource)s).clip?.name).Where(n => n != null))}");
+        System.Console.WriteLine($"    rolling ball spin {Scenes.Get("RollingBall").GetComponent<Rigidbody2D>().angularVelocity:0}, step {Scenes.Get("RollingBall").GetComponent<BallMovement>().velocity:0.00}; steered ball spin {Scenes.Get("SteeredBall").GetComponent<Rigidbody2D>().angularVelocity:0}");
     }
     if (SceneManager.activeSceneName == "SettingScene")
         System.Console.WriteLine($"    stored: level {LevelManager.Instance.GetLevel()}, joystick {LevelManager.Instance.GetIsJoystick()}");

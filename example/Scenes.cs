@@ -37,6 +37,8 @@ public static class Scenes
             Setting();
         else if (scene == "MonsterGameScene")
             Game();
+        else if (scene == "BallScene")
+            Ball();
     }
 
     static void MainMenu()
@@ -155,6 +157,45 @@ public static class Scenes
         var music = Make("BackgroundMusic");
         Add<AudioSource>(music, ("clip", new AudioClip("BackgroundMusic", 120)));
         Add<MusicScript>(music);
+    }
+
+    /// <summary>The ball scene, which no script loads by name: the host opens it.</summary>
+    static void Ball()
+    {
+        MainCamera(5);
+        Sounds();
+        Effects();
+        Add<InputFollower>(Make("InputFollower", "InputFollower"));
+        var ball = Make("Ball");
+        ball.transform.position = new Vector3(0, -2, 0);
+        var container = Make("ArrowContainer", parent: ball);
+        Add<SpriteRenderer>(Make("Arrow", "ArrowPlane", container));
+        Add<BallScript>(ball, ("arrowSmall", Sprite("ArrowSmall")), ("arrowMiddle", Sprite("ArrowMiddle")), ("arrowLong", Sprite("ArrowLong")), ("ArrowContainer", container));
+        Add<Rigidbody2D>(ball);
+        Add<CircleCollider2D>(ball);
+        foreach (var (name, tag, x, y, width, height) in new (string, string, float, float, float, float)[] { ("Gold", "Gold", -1.2f, 1, 0, 0), ("Enemy", "Enemy", 1.2f, 1, 0, 0),
+            ("WallTop", "Wall", 0, 5, 6, 0.2f), ("WallBottom", "Wall", 0, -5, 6, 0.2f), ("WallLeft", "Wall", -2.9f, 0, 0.2f, 10), ("WallRight", "Wall", 2.9f, 0, 0.2f, 10) })
+        {
+            var thing = Make(name, tag);
+            thing.transform.position = new Vector3(x, y, 0);
+            if (tag == "Wall")
+                Add<BoxCollider2D>(thing, ("size", new Vector2(width, height)));
+            else
+                Add<CircleCollider2D>(thing);
+        }
+        Add<GoldScript>(made["Gold"]);
+        Add<Enemy>(made["Enemy"]);
+        var rolling = Make("RollingBall");
+        rolling.transform.position = new Vector3(-1.5f, -4, 0);
+        Add<Rigidbody2D>(rolling);
+        Add<BallMovement>(rolling);
+        var steered = Make("SteeredBall");
+        steered.transform.position = new Vector3(1.5f, -4, 0);
+        Add<Rigidbody2D>(steered);
+        var steering = Make("Steering");
+        steering.transform.position = new Vector3(1.5f, -3, 0);
+        Add<BoxCollider2D>(steering);
+        Add<BallMovementDrag>(steering, ("player", steered));
     }
 
     /// <summary>Sound effects with placeholder clips, and the object that plays the headphone tracks.</summary>

@@ -77,7 +77,7 @@ public class GameTests
         Engine.Run(15f);
         Assert.Equal((204, 2), (Monsters().Length, Count("skull")));
         Engine.Run(5f);
-        Assert.Equal(2, Count("heart"));
+        Assert.Equal((2, 1), (Count("heart"), Count("headphone")));
         Engine.Run(5f);
         Assert.Equal((206, 1, 2), (Monsters().Length, Count("colorChangerRed") + Count("colorChangerBlue") + Count("colorChangerGreen"), Count("headphone")));
 
