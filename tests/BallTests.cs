@@ -33,7 +33,7 @@ public class BallTests
 
     static float Angle(string name) => Mathf.Atan2(-Scenes.Get(name).transform.up.x, Scenes.Get(name).transform.up.y) * Mathf.Rad2Deg;
 
-    static string[] Sounds() => Object.FindObjectsOfType(typeof(AudioSource)).Select(s => ((AudioSource)s).clip?.name).ToArray();
+    static string[] Sounds() => Play.Sources().Select(s => s.clip?.name).ToArray();
 
     [Fact]
     public void DragFromTheBallAimsTheArrowAndReleaseFlingsIt()

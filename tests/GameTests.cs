@@ -17,8 +17,6 @@ public class GameTests
     static GameObject[] Clones<T>(string prefab)
         => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<Component>().Select(c => c.gameObject).Where(o => o.name == prefab + "(Clone)").ToArray();
 
-    static AudioSource[] Sources() => UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-
     /// <summary>Puts a copy of the prefab on the creature, as the spawner would, and lets physics run.</summary>
     static GameObject Touch(string prefab)
     {
@@ -267,7 +265,7 @@ public class GameTests
         Assert.True(Player == null);
         Assert.Equal(GameState.GameOver, GameManager.Instance.gameState);
         Assert.Single(Clones<ParticleSystem>("PlayerExplosion"));
-        Assert.Contains(Sources(), s => s.clip?.name == "explosionSound");
+        Assert.Contains(Play.Sources(), s => s.clip?.name == "explosionSound");
         Assert.False(Play.Get<CameraController>("Main Camera").enabled);
         Engine.Run(0.2f);
         Assert.NotEqual(stood, CameraAt.position);
@@ -281,7 +279,7 @@ public class GameTests
         Assert.False(Scenes.Get("GamePanel").activeSelf);
         Assert.Equal("0", Play.Text("GameOverScoreText"));
         Engine.Step();
-        Assert.All(Sources(), s => Assert.Equal(0f, s.volume));
+        Assert.All(Play.Sources(), s => Assert.Equal(0f, s.volume));
         Engine.Run(0.35f);
         Assert.Equal("2", Play.Text("GameOverScoreText"));
         Assert.True(UIManagerScript.Instance.HasNewBestScore);
@@ -380,7 +378,7 @@ public class GameTests
         Assert.True(music.isPlaying);
         Assert.Equal(0.2f, music.volume);
         SoundHelper.Instance.MakeWallHitSound();
-        var shot = Sources().Single(s => s.clip?.name == "wallHitSound");
+        var shot = Play.Sources().Single(s => s.clip?.name == "wallHitSound");
         Engine.Run(0.9f);
         Assert.True(shot.isPlaying);
         Engine.Run(0.2f);
@@ -390,7 +388,7 @@ public class GameTests
         Engine.Run(0.4f);
         Assert.Equal(0.2f, music.volume);
         Engine.Run(0.2f);
-        Assert.All(Sources(), s => Assert.Equal(0f, s.volume));
+        Assert.All(Play.Sources(), s => Assert.Equal(0f, s.volume));
     }
 
     [Fact]

@@ -25,6 +25,8 @@ static class Play
 
     public static string Text(string name) => Get<Text>(name).text;
 
+    public static AudioSource[] Sources() => Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+
     public static void Click(string button)
     {
         Get<Button>(button).Click();
