@@ -148,12 +148,7 @@ public static class Scenes
         Add<SpawnerScript>(Make("Spawner"), ("levelKey", key), ("player", player), ("SkullObject", Prefab("Skull", "skull")),
             ("HeartObject", Prefab("Heart", "heart", typeof(RotateScript))), ("headPhone", Prefab("Headphone", "headphone")),
             ("monsterList", monsters), ("colorChangerList", changers));
-        foreach (var (name, x, y, width, height) in new (string, float, float, float, float)[] { ("WallTop", 0, 30.5f, 36, 1), ("WallBottom", 0, -30.5f, 36, 1), ("WallLeft", -17.5f, 0, 1, 62), ("WallRight", 17.5f, 0, 1, 62) })
-        {
-            var wall = Make(name, "wall");
-            wall.transform.position = new Vector3(x, y, 0);
-            Add<BoxCollider2D>(wall, ("size", new Vector2(width, height)));
-        }
+        Walls("wall", 17.5f, 30.5f, 1);
         var music = Make("BackgroundMusic");
         Add<AudioSource>(music, ("clip", new AudioClip("BackgroundMusic", 120)));
         Add<MusicScript>(music);
@@ -173,18 +168,15 @@ public static class Scenes
         Add<BallScript>(ball, ("arrowSmall", Sprite("ArrowSmall")), ("arrowMiddle", Sprite("ArrowMiddle")), ("arrowLong", Sprite("ArrowLong")), ("ArrowContainer", container));
         Add<Rigidbody2D>(ball);
         Add<CircleCollider2D>(ball);
-        foreach (var (name, tag, x, y, width, height) in new (string, string, float, float, float, float)[] { ("Gold", "Gold", -1.2f, 1, 0, 0), ("Enemy", "Enemy", 1.2f, 1, 0, 0),
-            ("WallTop", "Wall", 0, 5, 6, 0.2f), ("WallBottom", "Wall", 0, -5, 6, 0.2f), ("WallLeft", "Wall", -2.9f, 0, 0.2f, 10), ("WallRight", "Wall", 2.9f, 0, 0.2f, 10) })
-        {
-            var thing = Make(name, tag);
-            thing.transform.position = new Vector3(x, y, 0);
-            if (tag == "Wall")
-                Add<BoxCollider2D>(thing, ("size", new Vector2(width, height)));
-            else
-                Add<CircleCollider2D>(thing);
-        }
-        Add<GoldScript>(made["Gold"]);
-        Add<Enemy>(made["Enemy"]);
+        var gold = Make("Gold", "Gold");
+        gold.transform.position = new Vector3(-1.2f, 1, 0);
+        Add<CircleCollider2D>(gold);
+        Add<GoldScript>(gold);
+        var enemy = Make("Enemy", "Enemy");
+        enemy.transform.position = new Vector3(1.2f, 1, 0);
+        Add<CircleCollider2D>(enemy);
+        Add<Enemy>(enemy);
+        Walls("Wall", 2.9f, 5, 0.2f);
         var rolling = Make("RollingBall");
         rolling.transform.position = new Vector3(-1.5f, -4, 0);
         Add<Rigidbody2D>(rolling);
@@ -196,6 +188,18 @@ public static class Scenes
         steering.transform.position = new Vector3(1.5f, -3, 0);
         Add<BoxCollider2D>(steering);
         Add<BallMovementDrag>(steering, ("player", steered));
+    }
+
+    /// <summary>Four tagged walls of the given thickness, centred at x = ±halfWidth and y = ±halfHeight.</summary>
+    static void Walls(string tag, float halfWidth, float halfHeight, float thickness)
+    {
+        foreach (var (name, x, y, width, height) in new (string, float, float, float, float)[] { ("WallTop", 0, halfHeight, 2 * halfWidth + thickness, thickness), ("WallBottom", 0, -halfHeight, 2 * halfWidth + thickness, thickness),
+            ("WallLeft", -halfWidth, 0, thickness, 2 * halfHeight + thickness), ("WallRight", halfWidth, 0, thickness, 2 * halfHeight + thickness) })
+        {
+            var wall = Make(name, tag);
+            wall.transform.position = new Vector3(x, y, 0);
+            Add<BoxCollider2D>(wall, ("size", new Vector2(width, height)));
+        }
     }
 
     /// <summary>Sound effects with placeholder clips, and the object that plays the headphone tracks.</summary>
