@@ -95,7 +95,7 @@ public class BallScript : MonoBehaviour
             arrowPlane.GetComponent<SpriteRenderer>().sprite = arrowSmall;
 
         }
-        else if (currentDistance > .5f && currentDistance < 1.0f)
+        else if (currentDistance >= .5f && currentDistance < 1.0f)
         {
             arrowPlane.GetComponent<SpriteRenderer>().sprite = arrowMiddle;
 

@@ -47,7 +47,7 @@ public class BallTests
         Assert.Equal(new Vector2(0, -2.3f), (Vector2)Scenes.Get("InputFollower").transform.position);
         Assert.True(arrow.enabled);
         Assert.Equal(("ArrowSmall", 0f), (arrow.sprite.name, Angle("ArrowContainer")));
-        DragTo(0, -2.7f);
+        DragTo(0, -2.5f);
         Assert.Equal("ArrowMiddle", arrow.sprite.name);
         DragTo(-1.2f, -2);
         Assert.Equal(("ArrowLong", -90f), (arrow.sprite.name, Angle("ArrowContainer")));
