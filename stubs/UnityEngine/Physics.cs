@@ -72,19 +72,21 @@ namespace UnityEngine
         {
             if (a is BoxCollider2D && b is CircleCollider2D)
                 return Overlap(b, a);
-            Vector2 pa = a.transform.position, pb = b.transform.position, sa = a.transform.localScale, sb = b.transform.localScale;
+            Vector2 pa = a.transform.position, pb = b.transform.position;
             if (a is CircleCollider2D circle)
             {
-                float r = circle.radius * Mathf.Max(Mathf.Abs(sa.x), Mathf.Abs(sa.y));
                 if (b is CircleCollider2D other)
-                    return Vector2.Distance(pa, pb) < r + other.radius * Mathf.Max(Mathf.Abs(sb.x), Mathf.Abs(sb.y));
+                    return Vector2.Distance(pa, pb) < Radius(circle) + Radius(other);
                 var half = Half((BoxCollider2D)b);
                 var nearest = new Vector2(Mathf.Clamp(pa.x, pb.x - half.x, pb.x + half.x), Mathf.Clamp(pa.y, pb.y - half.y, pb.y + half.y));
-                return Vector2.Distance(pa, nearest) < r;
+                return Vector2.Distance(pa, nearest) < Radius(circle);
             }
             Vector2 ha = Half((BoxCollider2D)a), hb = Half((BoxCollider2D)b);
             return Mathf.Abs(pa.x - pb.x) < ha.x + hb.x && Mathf.Abs(pa.y - pb.y) < ha.y + hb.y;
         }
+
+        static float Radius(CircleCollider2D circle)
+            => circle.radius * Mathf.Max(Mathf.Abs(circle.transform.localScale.x), Mathf.Abs(circle.transform.localScale.y));
 
         static Vector2 Half(BoxCollider2D box)
             => new Vector2(box.size.x * Mathf.Abs(box.transform.localScale.x), box.size.y * Mathf.Abs(box.transform.localScale.y)) / 2;
