@@ -31,7 +31,7 @@ public class BallTests
         Engine.Step();
     }
 
-    static float Angle(string name) => Mathf.Atan2(-Scenes.Get(name).transform.up.x, Scenes.Get(name).transform.up.y) * Mathf.Rad2Deg;
+    static float Angle(string name) => Play.Angle(Scenes.Get(name).transform);
 
     static string[] Sounds() => Play.Sources().Select(s => s.clip?.name).ToArray();
 

@@ -401,8 +401,8 @@ public class GameTests
         var key = UnityEngine.Object.Instantiate(Scenes.Get("LevelKey"), new Vector3(-5, 5, 1), Quaternion.identity).transform;
         var changer = UnityEngine.Object.Instantiate(Scenes.Get("ColorChangerRed"), new Vector3(5, -5, 1), Quaternion.identity);
         Engine.Run(2f);
-        Assert.Equal(0.9f, Mathf.Atan2(-heart.up.x, heart.up.y) * Mathf.Rad2Deg, 2);
-        Assert.Equal(-0.9f, Mathf.Atan2(-key.up.x, key.up.y) * Mathf.Rad2Deg, 2);
+        Assert.Equal(0.9f, Play.Angle(heart), 2);
+        Assert.Equal(-0.9f, Play.Angle(key), 2);
         Engine.Step(497f);
         Assert.False(changer == null);
         Engine.Step(2f);

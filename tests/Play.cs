@@ -25,6 +25,9 @@ static class Play
 
     public static string Text(string name) => Get<Text>(name).text;
 
+    /// <summary>How far the object is turned about z, in degrees.</summary>
+    public static float Angle(Transform turned) => Mathf.Atan2(-turned.up.x, turned.up.y) * Mathf.Rad2Deg;
+
     public static AudioSource[] Sources() => Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
     public static void Click(string button)
