@@ -31,11 +31,7 @@ namespace UnityEngine.UI
     {
         public Action onClick;
 
-        public void Click()
-        {
-            if (gameObject.activeInHierarchy)
-                EventSystems.EventSystem.Send<Button>(gameObject, button => button.onClick?.Invoke());
-        }
+        public void Click() => EventSystems.EventSystem.Send<Button>(gameObject, button => button.onClick?.Invoke());
     }
 }
 
