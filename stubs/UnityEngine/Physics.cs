@@ -57,15 +57,9 @@ namespace UnityEngine
             contacts = now;
             foreach (var (a, b) in begun)
             {
-                Trigger(a, b);
-                Trigger(b, a);
+                Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+                Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
             }
-        }
-
-        static void Trigger(Collider2D self, Collider2D other)
-        {
-            foreach (var behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
-                Engine.Send(behaviour, "OnTriggerEnter2D", other);
         }
 
         static bool Overlap(Collider2D a, Collider2D b)

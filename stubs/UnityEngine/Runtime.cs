@@ -3,7 +3,6 @@
 // played is state the host can read.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -95,15 +94,12 @@ namespace UnityEngine
         {
             if (pressed == null || !pressed.activeInHierarchy)
                 return;
-            foreach (var behaviour in pressed.components.OfType<MonoBehaviour>().ToArray())
-            {
-                if (down)
-                    Engine.Send(behaviour, "OnMouseDown");
-                else if (held)
-                    Engine.Send(behaviour, "OnMouseDrag");
-                if (up)
-                    Engine.Send(behaviour, "OnMouseUp");
-            }
+            if (down)
+                Engine.Send(pressed, "OnMouseDown");
+            else if (held)
+                Engine.Send(pressed, "OnMouseDrag");
+            if (up)
+                Engine.Send(pressed, "OnMouseUp");
         }
 
         internal static void EndFrame()
