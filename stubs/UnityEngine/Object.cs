@@ -91,7 +91,7 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
-            => Engine.objects.Where(o => o.tag == tag && o.InScene && o.activeInHierarchy).ToArray();
+            => Engine.LiveObjects.Where(o => o.tag == tag).ToArray();
     }
 
     public class Component : Object
