@@ -68,9 +68,8 @@ public class BallMovement : MonoBehaviour
     // Topun hedef konuma doğru ilerlemesini sağlar
     public void MoveObject()
     {
-        // Assigning to Vector2 drops z. This is the click's world position, not an offset from the
-        // ball.
-        currentDirection = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        // Assigning to Vector2 drops z. This is the click's offset from the ball.
+        currentDirection = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
 
         Debug.Log(currentDirection.x+"-"+currentDirection.y);
         if (currentDirection.magnitude != 0)
@@ -79,8 +78,8 @@ public class BallMovement : MonoBehaviour
 
             if (currentDirection != Vector2.zero)
             {
-                // With z of 0 on both inputs, the cross z is x*up.y - y*up.x. A click at (1, 0)
-                // with up (0, 1) gives 1, so angularVelocity becomes -60.
+                // With z of 0 on both inputs, the cross z is x*up.y - y*up.x. A click 1 unit right
+                // of the ball with up (0, 1) gives 1, so angularVelocity becomes -60.
                 float value = Vector3.Cross(currentDirection, transform.up).z;
 
                 // Hızı, tıklamayla hedeflenen konuma doğru değiştirin
@@ -90,7 +89,7 @@ public class BallMovement : MonoBehaviour
         }
         else
         {
-            // Reached only when the click maps exactly to the world origin.
+            // Reached only when the click maps exactly to the ball's position.
             rigid.velocity = Vector2.zero;
         }
     }
@@ -105,8 +104,8 @@ public class BallMovement : MonoBehaviour
     void MoveForward()
     {
         // Inside FixedUpdate, Time.deltaTime returns the fixed step. At 0.02 s each step moves 3.5
-        // * 0.02 = 0.07 units along forward.
-        transform.position += transform.forward * speeda * Time.deltaTime;
+        // * 0.02 = 0.07 units along up, the heading in the 2D plane.
+        transform.position += transform.up * speeda * Time.deltaTime;
     }
         void OnMouseDown()
     {

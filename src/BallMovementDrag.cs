@@ -37,9 +37,9 @@ public class BallMovementDrag : MonoBehaviour
     [SerializeField]
     private GameObject player;
     /// <summary>
-    /// The body and start position come from the serialized player, but the steering math in
-    /// MoveObject reads this object's transform. Rotation is measured from this object and applied
-    /// to the player.
+    /// The body and start position come from the serialized player, and the steering math in
+    /// MoveObject reads the player's transform, so rotation is measured from the player and applied
+    /// to it.
     /// </summary>
     void Start()
     {
@@ -66,11 +66,11 @@ public class BallMovementDrag : MonoBehaviour
     {
         Debug.Log("move");
 
-        // As in BallMovement, this is a world position, not an offset from the ball.
-        currentDirection = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        // As in BallMovement, this is the offset from the ball.
+        currentDirection = Camera.main.ScreenToWorldPoint(Input.mousePosition) - player.transform.position;
 
         Debug.Log(currentDirection.x+"-"+currentDirection.y);
-        // The else branch runs only for a point exactly at the world origin, and it then stops the
+        // The else branch runs only for a point exactly at the ball, and it then stops the
         // player's linear motion.
         if (currentDirection.magnitude != 0)
         {
@@ -78,7 +78,7 @@ public class BallMovementDrag : MonoBehaviour
 
             if (currentDirection != Vector2.zero)
             {
-                float value = Vector3.Cross(currentDirection, transform.up).z;
+                float value = Vector3.Cross(currentDirection, player.transform.up).z;
 
                 // Hızı, tıklamayla hedeflenen konuma doğru değiştirin
                 rigid.angularVelocity = -value * rotatingSpeed;

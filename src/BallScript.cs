@@ -117,7 +117,7 @@ public class BallScript : MonoBehaviour
         // 270]. The clamps below keep the arrow within [-90, 90]. For example, dragging straight
         // down gives 0, and dragging left gives 270, which becomes -90.
         rotationZ = rotationZ + 90f;
-        if (rotationZ > 90 && rotationZ < 190)
+        if (rotationZ > 90 && rotationZ <= 180)
         {
             rotationZ = 90f;
 

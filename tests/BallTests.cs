@@ -97,23 +97,28 @@ public class BallTests
     {
         Play.Load("BallScene");
         var rolling = Play.Get<Rigidbody2D>("RollingBall");
-        MouseAt(1, 0);
+        // One unit right of the ball, which stands at x = -1.5 heading up.
+        MouseAt(-0.5f, 0);
         Input.Press();
         Engine.Step();
         Release();
         Assert.Equal(-60f, rolling.angularVelocity, 3);
-        float z = rolling.transform.position.z;
+        var start = rolling.transform.position;
         Engine.Run(1f);
-        Assert.Equal(3.5f, rolling.transform.position.z - z, 1);
+        Assert.Equal(start.z, rolling.transform.position.z);
+        var moved = rolling.transform.position - start;
+        Assert.Equal(1.7f, moved.x, 1);
+        Assert.Equal(2.9f, moved.y, 1);
         Assert.Equal(0.07f, Play.Get<BallMovement>("RollingBall").velocity, 4);
 
+        // Two units right of the steered ball: held, it turns until it faces that point.
         var steered = Play.Get<Rigidbody2D>("SteeredBall");
-        MouseAt(-1, 2);
+        MouseAt(3.5f, -4);
         Input.Press(Scenes.Get("Steering"));
         Engine.Step();
-        Assert.Equal(60f, steered.angularVelocity, 3);
-        DragTo(2, 0);
         Assert.Equal(-120f, steered.angularVelocity, 3);
+        Engine.Run(3f);
+        Assert.Equal(-90f, Angle("SteeredBall"), 0);
         Release();
     }
 }
