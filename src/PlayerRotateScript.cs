@@ -73,12 +73,13 @@ public class PlayerRotateScript : MonoBehaviour
                     rigid.angularVelocity = -rotateAmount * rotatingSpeed * 10f;
 
                     // Move forward
-                    rigid.velocity = transform.up * movingSpeed * Time.deltaTime*5;
+                    rigid.velocity = transform.up * movingSpeed * 5;
                 }
             }
             else if (currentDirection == Vector2.zero)
             {
                 rigid.velocity = Vector2.zero;
+                rigid.angularVelocity = 0;
             }
 
 

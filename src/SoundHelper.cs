@@ -72,7 +72,7 @@ public class SoundHelper : MonoBehaviour {
 		MakeSound(playerGoldSound);
 	}
     public void MakeLoseSound(){
-        MakeSound(playerGoldSound); 
+        MakeSound(loseSound); 
     }
     public void MakeGameInitialSound(){
         MakeSound(gameLevelStartSound); 
@@ -106,9 +106,10 @@ public class SoundHelper : MonoBehaviour {
         source.volume = 0.3f;
         source.Play();
 
-        // The wait is a fixed 30 seconds. headMusicTime only enters the check below.
+        // The wait is a fixed 30 seconds. Only the latest start stops the track: a later call
+        // has moved time past timeTemp.
         yield return new WaitForSeconds(30f);
-        if(timeTemp+headMusicTime+1f >= time){
+        if(timeTemp >= time){
             // The AudioSource can be destroyed during the wait. Unity's == null reports a
             // destroyed component as null.
             if(source != null){
@@ -123,8 +124,8 @@ public class SoundHelper : MonoBehaviour {
     //kesik
     public void MakeLevelKeySound()
     {
-        // Muting runs in a coroutine, so even with 0 seconds it happens after a yield, not before
-        // the clip below starts.
+        // With 0 seconds the muting runs at once, before the clip below starts, so the clip is
+        // heard.
         StopAllAudio(0f);
         MakeSound(gameLevelCompleteSound);
     }
@@ -134,7 +135,9 @@ public class SoundHelper : MonoBehaviour {
     }
     IEnumerator StopAllAudioSub(float time)
     {
-        yield return new WaitForSeconds(time);
+        if(time > 0){
+            yield return new WaitForSeconds(time);
+        }
         // FindObjectsOfType returns only active sources. Sources created later keep their own
         // volume, and nothing here restores the zeroed ones.
         var audios = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];

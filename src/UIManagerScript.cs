@@ -186,10 +186,12 @@ public class UIManagerScript : MonoBehaviour
             scoreTemp = scoreTemp + 1;
             yield return new WaitForSeconds(.1f);
         }
-        // Only sets the flag; BestScore is not written back to PlayerPrefs here.
+        // A new best is kept in BestScore and written back to PlayerPrefs.
         if (score > BestScore)
         {
             HasNewBestScore = true;
+            BestScore = score;
+            PlayerPrefs.SetInt(BESTSCORE, score);
         }
         else
         {

@@ -164,15 +164,19 @@ public class GameTests
         Assert.Equal(1f, Player.transform.up.x, 3);
         Assert.True(Player.transform.position.x > start.x);
         Assert.Equal(Player.transform.up.normalized, ((Vector3)Play.Get<Rigidbody2D>("Player").velocity).normalized);
+        Assert.Equal(6f, Play.Get<Rigidbody2D>("Player").velocity.magnitude, 3);
 
         EventSystem.Send<IDragHandler>(pad, h => h.OnDrag(new PointerEventData { position = corner + new Vector2(900, 900) }));
         Assert.Equal(100f, knob.anchoredPosition.magnitude, 3);
+        Engine.Step();
         EventSystem.Send<IPointerUpHandler>(pad, h => h.OnPointerUp(new PointerEventData()));
         Assert.Equal(Vector2.zero, knob.anchoredPosition);
         Engine.Step();
         start = Player.transform.position;
+        float turned = Play.Angle(Player.transform);
         Engine.Run(0.5f);
         Assert.Equal(start, Player.transform.position);
+        Assert.Equal(turned, Play.Angle(Player.transform));
     }
 
     [Fact]
@@ -228,6 +232,8 @@ public class GameTests
         Assert.False(Scenes.Get("Sparks").activeSelf);
         Touch("MonsterRed");
         Assert.Equal("10/10", Play.Text("ScoreText"));
+        Engine.Step();
+        Assert.Contains(Play.Sources(), s => s.clip?.name == "gameLevelCompleteSound" && s.volume == 1);
         var key = GameObject.FindGameObjectWithTag("levelKey").transform.position;
         Assert.True(Math.Abs(key.x) >= 2 && Math.Abs(key.y) >= 2);
         Assert.True(Scenes.Get("Sparks").activeSelf);
@@ -279,10 +285,12 @@ public class GameTests
         Assert.False(Scenes.Get("GamePanel").activeSelf);
         Assert.Equal("0", Play.Text("GameOverScoreText"));
         Engine.Step();
-        Assert.All(Play.Sources(), s => Assert.Equal(0f, s.volume));
+        Assert.Equal(0f, Play.Get<AudioSource>("BackgroundMusic").volume);
+        Assert.Contains(Play.Sources(), s => s.clip?.name == "explosionSound" && s.volume == 1);
         Engine.Run(0.35f);
         Assert.Equal("2", Play.Text("GameOverScoreText"));
         Assert.True(UIManagerScript.Instance.HasNewBestScore);
+        Assert.Equal(2, PlayerPrefs.GetInt("BESTSCORE", 0));
         Assert.Empty(Clones<ParticleSystem>("PlayerExplosion"));
     }
 
@@ -383,12 +391,21 @@ public class GameTests
         Assert.True(shot.isPlaying);
         Engine.Run(0.2f);
         Assert.True(shot == null);
+        SoundHelper.Instance.MakeLoseSound();
+        Assert.Contains(Play.Sources(), s => s.clip?.name == "loseSound");
 
         SoundHelper.Instance.StopAllAudio(0.5f);
         Engine.Run(0.4f);
         Assert.Equal(0.2f, music.volume);
         Engine.Run(0.2f);
         Assert.All(Play.Sources(), s => Assert.Equal(0f, s.volume));
+
+        // A second headphone track is not cut off when the first one's 30 seconds end.
+        SoundHelper.Instance.MakeHeadPhoneSound();
+        Engine.Run(10f);
+        SoundHelper.Instance.MakeHeadPhoneSound();
+        Engine.Run(25f);
+        Assert.True(Play.Get<AudioSource>("HeadMusic").isPlaying);
     }
 
     [Fact]
