@@ -102,9 +102,9 @@ public class LevelManager : MonoBehaviour
 		PlayerPrefs.SetInt(IS_JOYSTICK, value);
 	}
 	
-	public void GetInteger(string name, int defaultValue)
+	public int GetInteger(string name, int defaultValue)
 	{
-		PlayerPrefs.GetInt(name, defaultValue);
+		return PlayerPrefs.GetInt(name, defaultValue);
 	}
 	
 	public void SetInteger(string name, int value)
@@ -177,7 +177,7 @@ public class LevelManager : MonoBehaviour
 	
 	public float GetMonsterInitialCount()
 	{
-		return monsterInitialCount;
+		return PlayerPrefs.GetFloat(MONSTER_INITIAL_COUNT, monsterInitialCount);
 	}
 	
 	

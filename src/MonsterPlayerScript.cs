@@ -205,9 +205,9 @@ public class MonsterPlayerScript : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D collider)
     {
 
-        // Unity overloads == on objects, so this is true for a destroyed player whose trigger
-        // still fires in the same step.
-        if (gameObject==null)
+        // Destroy is deferred, so a player destroyed earlier in the same step is not null yet; the
+        // game over state stops its later triggers.
+        if (gameObject==null || GameManager.Instance.gameState == GameState.GameOver)
             return;
 
         // Real Eats
@@ -325,7 +325,7 @@ public class MonsterPlayerScript : MonoBehaviour {
                 currentColor = ObstacleEnum.monsterRed.ToString();
 
                 // Player Sprite Change
-                GetComponent<SpriteRenderer>().sprite = PlayerRed;
+                GetComponent<SpriteRenderer>().sprite = headPhoneEndTime < Time.time ? PlayerRed : PlayerRedHeadphone;
             }
 
             else if (collider.tag == ColorChangerEnum.colorChangerBlue.ToString())
@@ -334,7 +334,7 @@ public class MonsterPlayerScript : MonoBehaviour {
                 currentColor = ObstacleEnum.monsterBlue.ToString();
 
                 // Player Sprite Change
-                GetComponent<SpriteRenderer>().sprite = PlayerBlue;
+                GetComponent<SpriteRenderer>().sprite = headPhoneEndTime < Time.time ? PlayerBlue : PlayerBlueHeadphone;
             }
 
             else if (collider.tag == ColorChangerEnum.colorChangerGreen.ToString())
@@ -343,7 +343,7 @@ public class MonsterPlayerScript : MonoBehaviour {
                 currentColor = ObstacleEnum.monsterGreen.ToString();
 
                 // Player Sprite Change
-                GetComponent<SpriteRenderer>().sprite = PlayerGreen;
+                GetComponent<SpriteRenderer>().sprite = headPhoneEndTime < Time.time ? PlayerGreen : PlayerGreenHeadphone;
             }
 
             Vector3 pos = transform.position;
