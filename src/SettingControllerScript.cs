@@ -75,11 +75,12 @@ public class SettingControllerScript : MonoBehaviour
 
     private void SetLevel(){
         string tmpLevel = levelInput.text;
-        // Only letters, digits and spaces survive, so "-5" becomes "5". If the result is empty or
-        // still holds letters or inner spaces, Convert.ToInt32 throws FormatException and no level
-        // is stored.
-        tmpLevel = Regex.Replace(tmpLevel, "[^a-zA-Z0-9 ]", string.Empty); 
-        LevelManager.Instance.SetLevel(System.Convert.ToInt32(tmpLevel));
+        // Only digits survive, so "-5" becomes "5". If nothing is left, or the level is below 1,
+        // no level is stored.
+        tmpLevel = Regex.Replace(tmpLevel, "[^0-9]", string.Empty); 
+        int level;
+        if (int.TryParse(tmpLevel, out level) && level > 0)
+            LevelManager.Instance.SetLevel(level);
     }
     private void GetLevel(){
         int tmpLevel = LevelManager.Instance.GetLevel();
@@ -91,7 +92,7 @@ public class SettingControllerScript : MonoBehaviour
         popupCanvas.SetActive(true);
     }
     /// <summary>
-    /// The popup hides before the level is parsed, so it closes even when the parse throws.
+    /// The popup hides before the typed level is read and stored.
     /// </summary>
     public void PopupClose(){
         popupCanvas.SetActive(false);

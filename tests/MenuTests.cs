@@ -90,9 +90,10 @@ public class MenuTests
     }
 
     [Theory]
-    [InlineData("-5", 5, false)]
-    [InlineData("abc", 4, true)]
-    public void LevelPopupStoresTheTypedLevel(string typed, int stored, bool logged)
+    [InlineData("-5", 5)]
+    [InlineData("abc", 4)]
+    [InlineData("0", 4)]
+    public void LevelPopupStoresTheTypedLevel(string typed, int stored)
     {
         Play.Load("SettingScene", ("LEVEL", 4));
         var popup = Scenes.Get("LevelPopup");
@@ -108,7 +109,7 @@ public class MenuTests
         Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
         Assert.False(popup.activeSelf);
         Assert.Equal(stored, LevelManager.Instance.GetLevel());
-        Assert.Equal(logged, log.ToString().Contains("FormatException"));
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal("SettingScene", SceneManager.activeSceneName);
     }
 }
