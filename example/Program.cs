@@ -41,16 +41,16 @@ var gold = Scenes.Get("Gold").transform.position;
 Fling(Scenes.Get("Ball").transform.position - (gold - Scenes.Get("Ball").transform.position).normalized, "flung the ball away from a drag toward the bottom right");
 Engine.Run(0.5f);
 Show("watched the ball take the gold and reach the wall");
-MouseAt(new Vector3(1, 0, 0));
+Scenes.MouseAt(new Vector3(1, 0, 0));
 Input.Press();
 Engine.Step();
 Input.Release();
 Engine.Run(1f);
 Show("clicked right of the centre");
-MouseAt(new Vector3(-1, 2, 0));
+Scenes.MouseAt(new Vector3(-1, 2, 0));
 Input.Press(Scenes.Get("Steering"));
 Engine.Step();
-MouseAt(new Vector3(2, 0, 0));
+Scenes.MouseAt(new Vector3(2, 0, 0));
 Engine.Step();
 Input.Release();
 Engine.Step();
@@ -59,21 +59,15 @@ Show("dragged on the steering pad");
 /// <summary>Presses on the ball, drags to a world point and lets go.</summary>
 static void Fling(Vector3 to, string what)
 {
-    MouseAt(Scenes.Get("Ball").transform.position);
+    Scenes.MouseAt(Scenes.Get("Ball").transform.position);
     Input.Press(Scenes.Get("Ball"));
     Engine.Step();
-    MouseAt(to);
+    Scenes.MouseAt(to);
     Engine.Run(0.05f);
     Show("dragging");
     Input.Release();
     Engine.Step();
     Show(what);
-}
-
-static void MouseAt(Vector3 world)
-{
-    var screen = Camera.main.WorldToScreenPoint(world);
-    Input.mousePosition = new Vector3(screen.x, screen.y, 0);
 }
 
 /// <summary>Drags on the touch area from the screen centre toward a target until done, as a finger would.</summary>

@@ -18,6 +18,13 @@ public static class Scenes
 
     public static IEnumerable<GameObject> All => made.Values;
 
+    /// <summary>Puts the mouse over a world point, as seen by the main camera.</summary>
+    public static void MouseAt(Vector3 world)
+    {
+        var screen = Camera.main.WorldToScreenPoint(world);
+        Input.mousePosition = new Vector3(screen.x, screen.y, 0);
+    }
+
     /// <summary>Hands the layouts to the engine and loads the first scene.</summary>
     public static void Start(string scene)
     {

@@ -4,11 +4,7 @@ using Xunit;
 
 public class BallTests
 {
-    static void MouseAt(float x, float y)
-    {
-        var screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-        Input.mousePosition = new Vector3(screen.x, screen.y, 0);
-    }
+    static void MouseAt(float x, float y) => Scenes.MouseAt(new Vector3(x, y, 0));
 
     /// <summary>Moves the held mouse and lets the follower and the drag catch up.</summary>
     static void DragTo(float x, float y)
