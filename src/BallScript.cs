@@ -159,9 +159,9 @@ public class BallScript : MonoBehaviour
         } else if (collider.CompareTag("Enemy"))
         {
             // The ball's transform is still readable after this call for the same reason.
-            Destroy(transform.gameObject);
+            Destroy(gameObject);
             SoundHelper.Instance.MakeExplosionSound();
-            EffectHelper.Instance.PlayerExplosion(transform.gameObject.transform.position);
+            EffectHelper.Instance.PlayerExplosion(transform.position);
 
         }
         else if(collider.CompareTag("Wall"))

@@ -22,8 +22,7 @@ public class CameraController : MonoBehaviour
     if (player != null)
     {
         // The camera keeps its own z so it stays at the same depth in front of the 2D scene.
-        Vector3 temp = new Vector3 ( player.transform.position.x,player.transform.position.y,this.transform.position.z );
-        this.transform.position = temp;
+        this.transform.position = new Vector3 ( player.transform.position.x,player.transform.position.y,this.transform.position.z );
         
         }
     }

@@ -35,7 +35,7 @@ public class EffectHelper : MonoBehaviour
             prefab,
             position,
             Quaternion.identity
-        ) as ParticleSystem;
+        );
 
         // Make sure it will be destroyed
         Destroy(

@@ -188,8 +188,7 @@ public class LevelManager : MonoBehaviour
 	
 	public float GetNewSpawnTime()
 	{
-		var test = PlayerPrefs.GetFloat(NEW_SPAWN_TIME, newSpawnTime);
-		return test;
+		return PlayerPrefs.GetFloat(NEW_SPAWN_TIME, newSpawnTime);
 	}
 	
 	public void SetNewSpawnTime(float value)

@@ -214,9 +214,6 @@ public class MonsterPlayerScript : MonoBehaviour {
         if (collider.tag == currentColor)
         {
 
-            // Player Flash
-            Vector3 playerPos = transform.position;
-
             // Destroy the Element
             Destroy(collider.gameObject);
 
@@ -229,7 +226,7 @@ public class MonsterPlayerScript : MonoBehaviour {
             SplashShow(pos, collider.tag);
 
             // Score Add One
-            int currentScore = UIManagerScript.Instance.AddScore();
+            UIManagerScript.Instance.AddScore();
 
             // Bonus up
             BonusUpShow();
@@ -346,11 +343,9 @@ public class MonsterPlayerScript : MonoBehaviour {
                 GetComponent<SpriteRenderer>().sprite = headPhoneEndTime < Time.time ? PlayerGreen : PlayerGreenHeadphone;
             }
 
-            Vector3 pos = transform.position;
-
             // The player's colour changes but currentHitCount is kept, so the size stays as it
             // was.
-            Destroy(collider.gameObject.transform.gameObject);
+            Destroy(collider.gameObject);
 
             SoundHelper.Instance.MakePlayerGoldSound();
 
@@ -384,7 +379,7 @@ public class MonsterPlayerScript : MonoBehaviour {
                     // Player Sprite Change
                     GetComponent<SpriteRenderer>().sprite = PlayerGreenHeadphone;
                 }
-                Destroy(collider.gameObject.transform.gameObject);
+                Destroy(collider.gameObject);
 
                 SoundHelper.Instance.MakeHeadPhoneSound();               
 
@@ -402,7 +397,7 @@ public class MonsterPlayerScript : MonoBehaviour {
 
             UIManagerScript.Instance.LevelComplete();
 
-            Destroy(collider.gameObject.transform.gameObject);
+            Destroy(collider.gameObject);
 
         }
 
@@ -498,18 +493,18 @@ public class MonsterPlayerScript : MonoBehaviour {
 
         if (splashColor == ObstacleEnum.monsterRed.ToString())
         {
-             splashObject = Instantiate(SplashRed, new Vector3(pos.x, pos.y, pos.z),
+             splashObject = Instantiate(SplashRed, pos,
                                       Quaternion.identity);
         }
 
         else if (splashColor == ObstacleEnum.monsterBlue.ToString())
         {
-             splashObject = Instantiate(SplashBlue, new Vector3(pos.x, pos.y, pos.z),
+             splashObject = Instantiate(SplashBlue, pos,
                                       Quaternion.identity);
         }
         else if (splashColor == ObstacleEnum.monsterGreen.ToString())
         {
-             splashObject = Instantiate(SplashGreen, new Vector3(pos.x, pos.y, pos.z),
+             splashObject = Instantiate(SplashGreen, pos,
                                       Quaternion.identity);
         }
 
@@ -558,7 +553,7 @@ public class MonsterPlayerScript : MonoBehaviour {
         Vector3 playerPos = transform.position;
 
         // Destroy the Player
-        Destroy(transform.gameObject);
+        Destroy(gameObject);
 
         // Make Explosion Sound
         SoundHelper.Instance.MakeExplosionSound();

@@ -104,11 +104,8 @@ public class PlayerRotateScript : MonoBehaviour
 
     public void OnMouseDrag()
     {
-        Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-
-        // Overwrites the world point: the drag is measured in screen pixels, which the 15-pixel
-        // threshold below relies on.
-        pos = Input.mousePosition;
+        // The drag is measured in screen pixels, which the 15-pixel threshold below relies on.
+        Vector3 pos = Input.mousePosition;
 
         var direction = (Vector2)(pos  - mosDownPosition);
 

@@ -87,7 +87,7 @@ public class SpawnerScript : MonoBehaviour
             float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
             float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
             // Every spawn uses z = 1.
-            GameObject monsterGameObject = Instantiate(monsterList[index], new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+            Instantiate(monsterList[index], new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
         }
         yield return null;
     }
@@ -165,7 +165,7 @@ public class SpawnerScript : MonoBehaviour
             int index = Random.Range(0, monsterList.Length);
             float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX());
             float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-            GameObject monsterGameObject = Instantiate(monsterList[index],new Vector3(spawnPosX,spawnPosY,1f),Quaternion.identity);      
+            Instantiate(monsterList[index],new Vector3(spawnPosX,spawnPosY,1f),Quaternion.identity);      
             
         }           
             
@@ -183,7 +183,7 @@ public class SpawnerScript : MonoBehaviour
             int index = Random.Range(0, colorChangerList.Length);
             float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
             float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-            GameObject colorChangerObject = Instantiate(colorChangerList[index], new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+            Instantiate(colorChangerList[index], new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
 
         }
     }
@@ -205,7 +205,7 @@ public class SpawnerScript : MonoBehaviour
 
             float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
             float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-            GameObject skullObject = Instantiate(SkullObject, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+            Instantiate(SkullObject, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
             yield return new WaitForSeconds(LevelManager.Instance.GetNewSkullTime());
 
         }
@@ -223,7 +223,7 @@ public class SpawnerScript : MonoBehaviour
             if(GameObject.FindGameObjectsWithTag("heart").Length < 5){
                 float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
                 float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-                GameObject skullObject = Instantiate(HeartObject, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+                Instantiate(HeartObject, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
             }
             
             yield return new WaitForSeconds(LevelManager.Instance.GetNewPlusOne());
@@ -244,7 +244,7 @@ public class SpawnerScript : MonoBehaviour
             if( GameObject.FindGameObjectsWithTag("headphone").Length < 3){
                 float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
                 float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-                GameObject skullObject = Instantiate(headPhone, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+                Instantiate(headPhone, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
             }
             // Headphones come 5 seconds slower than hearts, so 20 seconds when the bonus interval
             // is 15. They are capped at 3.
@@ -260,7 +260,7 @@ public class SpawnerScript : MonoBehaviour
         if(player != null){  
             float spawnPosX = findSpawnCoordinateAwayFromPlayerX(LevelManager.Instance.GetSpawnMapX()); //mapi verelim
             float spawnPosY = findSpawnCoordinateAwayFromPlayerY(LevelManager.Instance.GetSpawnMapY());
-            GameObject keyObject = Instantiate(levelKey, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
+            Instantiate(levelKey, new Vector3(spawnPosX, spawnPosY, 1f), Quaternion.identity);
         }
             
     }

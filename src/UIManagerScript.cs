@@ -177,13 +177,11 @@ public class UIManagerScript : MonoBehaviour
     }
     IEnumerator GameOverScore()
     {
-        float scoreTemp = 0;
         // Counts up from 0 to score inclusive, one step per 0.1 s, so a score of 5 shows 0..5 over
         // about 0.6 s.
         for (int i = 0; i <= score; i++)
         {
-            gameOverScoreText.text = scoreTemp.ToString();
-            scoreTemp = scoreTemp + 1;
+            gameOverScoreText.text = i.ToString();
             yield return new WaitForSeconds(.1f);
         }
         // A new best is kept in BestScore and written back to PlayerPrefs.
