@@ -106,9 +106,9 @@ public class SoundHelper : MonoBehaviour {
         source.volume = 0.3f;
         source.Play();
 
-        // The wait is a fixed 30 seconds. Only the latest start stops the track: a later call
+        // The wait is headMusicTime seconds. Only the latest start stops the track: a later call
         // has moved time past timeTemp.
-        yield return new WaitForSeconds(30f);
+        yield return new WaitForSeconds(headMusicTime);
         if(timeTemp >= time){
             // The AudioSource can be destroyed during the wait. Unity's == null reports a
             // destroyed component as null.
