@@ -419,13 +419,13 @@ public class MonsterPlayerScript : MonoBehaviour {
     private IEnumerator HeadPhoneMelody()
     {
         // Returns null when no child is named "MusicalNotes", and the next line then throws.
-        var GO = FindInChildrenIncludingInactive(gameObject, "MusicalNotes");
+        var musicalNotes = FindInChildrenIncludingInactive(gameObject, "MusicalNotes");
 
-        GO.SetActive(true);
+        musicalNotes.SetActive(true);
 
         yield return new WaitForSeconds(30);
 
-        GO.SetActive(false);
+        musicalNotes.SetActive(false);
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class PlayerRotateScript : MonoBehaviour
 
     Rigidbody2D rigid;
 
-    Vector3 mosDownPosition;
+    Vector3 mouseDownPosition;
 
 
     Vector3 screenPoint;
@@ -99,7 +99,7 @@ public class PlayerRotateScript : MonoBehaviour
 
     public void OnMouseDown()
     {
-        mosDownPosition = Input.mousePosition;
+        mouseDownPosition = Input.mousePosition;
     }
 
     public void OnMouseDrag()
@@ -107,7 +107,7 @@ public class PlayerRotateScript : MonoBehaviour
         // The drag is measured in screen pixels, which the 15-pixel threshold below relies on.
         Vector3 pos = Input.mousePosition;
 
-        var direction = (Vector2)(pos  - mosDownPosition);
+        var direction = (Vector2)(pos  - mouseDownPosition);
 
         // Drags under 15 pixels from the press point stop movement rather than steer.
         if (direction.magnitude > 15)

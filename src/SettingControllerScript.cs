@@ -41,34 +41,34 @@ public class SettingControllerScript : MonoBehaviour
     /// drop to 0.5 and the chosen ones return to 1.
     /// </summary>
     public void FingerClick(){
-        Color tmpColorFalse = joysticObject.GetComponent<Image>().color;
-        tmpColorFalse.a = 0.5f;
-        joysticObject.GetComponent<Image>().color =tmpColorFalse;
-        Color tmpColorFa = joystickText.color;
-        tmpColorFa.a = 0.5f;
-        joystickText.color =tmpColorFa;
-        Color tmpColorTrue = fingerObject.GetComponent<Image>().color;
-        tmpColorTrue.a = 1f;
-        fingerObject.GetComponent<Image>().color =tmpColorTrue;
-        Color tmpColorT = fingerText.color;
-        tmpColorT.a = 1f;
-        fingerText.color =tmpColorT;
+        Color joystickImageColor = joysticObject.GetComponent<Image>().color;
+        joystickImageColor.a = 0.5f;
+        joysticObject.GetComponent<Image>().color =joystickImageColor;
+        Color joystickTextColor = joystickText.color;
+        joystickTextColor.a = 0.5f;
+        joystickText.color =joystickTextColor;
+        Color fingerImageColor = fingerObject.GetComponent<Image>().color;
+        fingerImageColor.a = 1f;
+        fingerObject.GetComponent<Image>().color =fingerImageColor;
+        Color fingerTextColor = fingerText.color;
+        fingerTextColor.a = 1f;
+        fingerText.color =fingerTextColor;
         LevelManager.Instance.SetIsJoystick(0);
 
     }
     public void JoystickClick(){
-        Color tmpColorFalse = fingerObject.GetComponent<Image>().color;
-        tmpColorFalse.a = 0.5f;
-        fingerObject.GetComponent<Image>().color =tmpColorFalse;
-        Color tmpColorFa = fingerText.color;
-        tmpColorFa.a = 0.5f;
-        fingerText.color =tmpColorFa;
-        Color tmpColorTrue = joysticObject.GetComponent<Image>().color;
-        tmpColorTrue.a = 1f;
-        joysticObject.GetComponent<Image>().color =tmpColorTrue;
-        Color tmpColorT = joystickText.color;
-        tmpColorT.a = 1f;
-        joystickText.color =tmpColorT;
+        Color fingerImageColor = fingerObject.GetComponent<Image>().color;
+        fingerImageColor.a = 0.5f;
+        fingerObject.GetComponent<Image>().color =fingerImageColor;
+        Color fingerTextColor = fingerText.color;
+        fingerTextColor.a = 0.5f;
+        fingerText.color =fingerTextColor;
+        Color joystickImageColor = joysticObject.GetComponent<Image>().color;
+        joystickImageColor.a = 1f;
+        joysticObject.GetComponent<Image>().color =joystickImageColor;
+        Color joystickTextColor = joystickText.color;
+        joystickTextColor.a = 1f;
+        joystickText.color =joystickTextColor;
         LevelManager.Instance.SetIsJoystick(1);
 
     }

@@ -96,7 +96,7 @@ public class SoundHelper : MonoBehaviour {
     /// </summary>
     IEnumerator HeadPhoneMusicPlay(){
         time = Time.time;
-        float timeTemp = time;
+        float startTime = time;
         AudioSource source = headMusicGameObject.GetComponent<AudioSource>();
         // Stopping first cuts any track still playing before its clip is swapped.
         source.Stop();
@@ -107,9 +107,9 @@ public class SoundHelper : MonoBehaviour {
         source.Play();
 
         // The wait is headMusicTime seconds. Only the latest start stops the track: a later call
-        // has moved time past timeTemp.
+        // has moved time past startTime.
         yield return new WaitForSeconds(headMusicTime);
-        if(timeTemp >= time){
+        if(startTime >= time){
             // The AudioSource can be destroyed during the wait. Unity's == null reports a
             // destroyed component as null.
             if(source != null){
